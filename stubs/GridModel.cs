@@ -10,7 +10,7 @@ namespace Syncfusion.Windows.Forms.Grid
     {
         private readonly Dictionary<long, GridStyleInfo> m_cells = new Dictionary<long, GridStyleInfo>();
 
-        public GridModel()
+        internal GridModel()
         {
             HideRows = new GridHiddenLines();
             HideCols = new GridHiddenLines();
@@ -73,7 +73,7 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridStyleInfo
     {
-        public GridStyleInfo()
+        internal GridStyleInfo()
         {
             Text = "";
             Enabled = true;
