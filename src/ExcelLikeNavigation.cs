@@ -215,18 +215,18 @@ namespace EnterKeyDemo
         {
             GridRangeInfo origin;
             int row, col;
-            // The anchor is the selection corner opposite the current cell. Example: selection
+            // The anchor is the latest selection's corner opposite the current cell. Example: selection
             // rows 2-5, cols 3-4, current cell (2,3) gives anchor (5,4).
             if (m_grid.Selections.Count > 0)
             {
-                if (m_grid.CurrentCell.RowIndex == m_grid.Selections.Ranges[0].Top)
-                    row = m_grid.Selections.Ranges[0].Bottom;
+                if (m_grid.CurrentCell.RowIndex == m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Top)
+                    row = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Bottom;
                 else
-                    row = m_grid.Selections.Ranges[0].Top;
-                if (m_grid.CurrentCell.ColIndex == m_grid.Selections.Ranges[0].Left)
-                    col = m_grid.Selections.Ranges[0].Right;
+                    row = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Top;
+                if (m_grid.CurrentCell.ColIndex == m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Left)
+                    col = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Right;
                 else
-                    col = m_grid.Selections.Ranges[0].Left;
+                    col = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Left;
                 origin = GridRangeInfo.Cell(row, col);
             }
             else

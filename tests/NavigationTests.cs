@@ -115,6 +115,12 @@ namespace EnterKeyDemo.Tests
 
             Press(Keys.Shift | Keys.Down);
             AssertSelection(3, 2, 3, 3);
+
+            // With several ranges the anchor comes from the latest one, which holds the current cell.
+            m_grid.Selections.Add(GridRangeInfo.Cells(5, 5, 6, 6));
+            MoveTo(5, 5);
+            Press(Keys.Shift | Keys.Right);
+            AssertSelection(5, 6, 6, 6);
         }
 
         [Fact]
