@@ -219,14 +219,15 @@ namespace EnterKeyDemo
             // rows 2-5, cols 3-4, current cell (2,3) gives anchor (5,4).
             if (m_grid.Selections.Count > 0)
             {
-                if (m_grid.CurrentCell.RowIndex == m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Top)
-                    row = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Bottom;
+                GridRangeInfo latest = m_grid.Selections.Ranges[m_grid.Selections.Count - 1];
+                if (m_grid.CurrentCell.RowIndex == latest.Top)
+                    row = latest.Bottom;
                 else
-                    row = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Top;
-                if (m_grid.CurrentCell.ColIndex == m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Left)
-                    col = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Right;
+                    row = latest.Top;
+                if (m_grid.CurrentCell.ColIndex == latest.Left)
+                    col = latest.Right;
                 else
-                    col = m_grid.Selections.Ranges[m_grid.Selections.Count - 1].Left;
+                    col = latest.Left;
                 origin = GridRangeInfo.Cell(row, col);
             }
             else
