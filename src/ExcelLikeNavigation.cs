@@ -281,21 +281,21 @@ namespace EnterKeyDemo
 
             // A cell counts as blank when it is empty, a push button, or in a hidden row or
             // column.
-            bool staticFlag = m_grid[origin.Top, origin.Left].IsEmpty || m_grid[origin.Top, origin.Left].CellModel is GridPushButtonCellModel || m_grid.Model.HideRows[origin.Top] || m_grid.Model.HideCols[origin.Left];
+            bool startIsBlank = m_grid[origin.Top, origin.Left].IsEmpty || m_grid[origin.Top, origin.Left].CellModel is GridPushButtonCellModel || m_grid.Model.HideRows[origin.Top] || m_grid.Model.HideCols[origin.Left];
 
             int originRow = -1;
 			int originCol = -1;
-			bool temp = true;
+			bool stoppedAtFirstStep = true;
 
 
 			// nextCell changes origin before the compare, so after the loop origin holds the first
 			// cell of the other kind, the edge, or a header cell. Example: column 2 filled in rows
 			// 1-5, Down from (1,2) records row 5, stops on row 6, and rowOff is 4.
-			while (nextCell(m_grid.Model, ref origin, m_grid.RowCount, m_grid.ColCount) && staticFlag == (m_grid[origin.Top, origin.Left].IsEmpty || m_grid[origin.Top, origin.Left].CellModel is GridPushButtonCellModel || m_grid.Model.HideRows[origin.Top] || m_grid.Model.HideCols[origin.Left]) && (origin.Top != 0) && (origin.Left != 0))
+			while (nextCell(m_grid.Model, ref origin, m_grid.RowCount, m_grid.ColCount) && startIsBlank == (m_grid[origin.Top, origin.Left].IsEmpty || m_grid[origin.Top, origin.Left].CellModel is GridPushButtonCellModel || m_grid.Model.HideRows[origin.Top] || m_grid.Model.HideCols[origin.Left]) && (origin.Top != 0) && (origin.Left != 0))
 			{
 				originRow = origin.Top;
 				originCol = origin.Left;
-				temp = false;
+				stoppedAtFirstStep = false;
 			}
 			
 			
@@ -304,7 +304,7 @@ namespace EnterKeyDemo
 
             // When the first step already changes kind, the target is that neighbouring cell
             // itself.
-            if (temp)
+            if (stoppedAtFirstStep)
             {
                 // Set up 1) rowOff 2) colOff for calculating the offset of the enabled cell and active cell
                 rowOff = origin.Top - activeRange.Top;
