@@ -349,7 +349,7 @@ namespace EnterKeyDemo
         /// </summary>
         private void MoveOrSelectToEnabled(GridControl grid, int rowOffset, int colOffset, bool select)
         {
-            bool flag = false;
+            bool moved = false;
 			
             int rowInterval = rowOffset;
             int colInterval = colOffset;
@@ -376,11 +376,11 @@ namespace EnterKeyDemo
                 direction = 1;
             else
                 direction = -1;
-			while (!flag && moveRow <= gridHeight && moveCol <= gridWidth && moveRow >= 1 && moveCol >= 1)
+			while (!moved && moveRow <= gridHeight && moveCol <= gridWidth && moveRow >= 1 && moveCol >= 1)
 			{
 				//move to the suitable cell
-				flag = ccell.MoveTo(moveRow, moveCol, GridSetCurrentCellOptions.None, false);
-				if(!flag)
+				moved = ccell.MoveTo(moveRow, moveCol, GridSetCurrentCellOptions.None, false);
+				if(!moved)
 				{
 					//found an unsuitable cell(invalid/static),try next one
 					if(rowInterval < 0)
