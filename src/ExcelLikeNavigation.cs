@@ -273,7 +273,7 @@ namespace EnterKeyDemo
             GridRangeInfo origin = GridRangeInfo.Cells(activeRange.Top, activeRange.Left, activeRange.Top, activeRange.Left);
 
             // Try to find the next available cell in case of the user press the direction key down
-            NextCell nextCell = getCellNav(e.KeyCode);
+            NextCell nextCell = GetCellNav(e.KeyCode);
 
             // Do nothing if the key down is not belong to the direction keys
             if (nextCell == null)
@@ -325,7 +325,7 @@ namespace EnterKeyDemo
         /// <summary>
         /// Null for any non-arrow key ends Ctrl handling without suppressing the key.
         /// </summary>
-        private NextCell getCellNav(Keys keyCode)
+        private NextCell GetCellNav(Keys keyCode)
         {
             switch (keyCode)
             {
